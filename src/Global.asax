@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="final_project.MvcApplication" Language="C#" %>
