@@ -51,4 +51,38 @@ public class SiteTests : IClassFixture<Site>
         Assert.Equal(HttpStatusCode.OK, home.StatusCode);
         Assert.Contains("Mehndi designs", Text(home));
     }
+
+    static Dictionary<string, string> Form(params string[] pairs)
+    {
+        var form = new Dictionary<string, string>();
+        for (int i = 0; i < pairs.Length; i += 2) form[pairs[i]] = pairs[i + 1];
+        return form;
+    }
+
+    [Fact]
+    public void SignUpLogInAndLogOut()
+    {
+        var browser = new Browser();
+        string name = "user" + Guid.NewGuid().ToString("N");
+        Assert.Contains("Log in", Text(browser.Post("Home/SignUp1", Form("Name", name, "Password", "pw"))));
+        Assert.Contains("Log in", Text(browser.Post("Home/LogIn1", Form("Name", name, "Password", "wrong"))));
+        Assert.Contains("Welcome " + name, Text(browser.Post("Home/LogIn1", Form("Name", name, "Password", "pw"))));
+        Assert.Contains("Sign up", Text(browser.Get("Home/Logout")));
+        Assert.DoesNotContain(name, Text(browser.Get("Home/About")));
+    }
+
+    [Fact]
+    public void VerifyTellsWhetherANameIsRegistered()
+    {
+        Assert.Equal("true", Text(new Browser().Get("Home/Verify?Name=admin")));
+        Assert.Equal("false", Text(new Browser().Get("Home/Verify?Name=" + Guid.NewGuid())));
+    }
+
+    [Fact]
+    public void AdminLogInGoesToTheAdminSide()
+    {
+        var response = new Browser().Post("Home/LogIn1", Form("Name", "admin", "Password", "admin"));
+        Assert.Equal(HttpStatusCode.Redirect, response.StatusCode);
+        Assert.Equal("/Admin/Index", response.Headers.Location.OriginalString);
+    }
 }

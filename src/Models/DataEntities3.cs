@@ -18,6 +18,7 @@ namespace final_project.Models
             modelBuilder.Entity<Mehndi>().HasMany(m => m.Comments).WithOne().HasForeignKey(c => c.MId);
             modelBuilder.Entity<Mehndi>().HasMany(m => m.Wishes).WithOne(w => w.Mehndi).HasForeignKey(w => w.ImId);
             modelBuilder.Entity<Wish>().HasOne(w => w.Login).WithMany().HasForeignKey(w => w.Uid);
+            modelBuilder.Entity<Login>().HasData(new Login { Id = 1, Name = "admin", Password = "admin", Type = "Admin" });
         }
     }
 }
