@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Http;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Xunit;
 
@@ -39,7 +40,8 @@ public class SiteTests : IClassFixture<Site>
     {
         readonly HttpClient client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false }) { BaseAddress = new Uri(Site.Address) };
         public HttpResponseMessage Get(string path) { return client.GetAsync(path).Result; }
-        public HttpResponseMessage Post(string path, Dictionary<string, string> form) { return client.PostAsync(path, new FormUrlEncodedContent(form)).Result; }
+        public HttpResponseMessage Post(string path, HttpContent content) { return client.PostAsync(path, content).Result; }
+        public HttpResponseMessage Post(string path, Dictionary<string, string> form) { return Post(path, new FormUrlEncodedContent(form)); }
     }
 
     static string Text(HttpResponseMessage response) { return response.Content.ReadAsStringAsync().Result; }
@@ -84,5 +86,58 @@ public class SiteTests : IClassFixture<Site>
         var response = new Browser().Post("Home/LogIn1", Form("Name", "admin", "Password", "admin"));
         Assert.Equal(HttpStatusCode.Redirect, response.StatusCode);
         Assert.Equal("/Admin/Index", response.Headers.Location.OriginalString);
+    }
+
+    // As the admin: uploads a picture, then stores a design with it; returns the picture's name and the Show screen.
+    static (string picture, string show) AddDesign(Browser admin, string detail, int price)
+    {
+        admin.Post("Home/LogIn1", Form("Name", "admin", "Password", "admin"));
+        string picture = "pic" + Guid.NewGuid().ToString("N") + ".png";
+        var upload = new MultipartFormDataContent { { new ByteArrayContent(new byte[] { 137, 80, 78, 71 }), "file", picture } };
+        Assert.Contains(picture, Text(admin.Post("Admin/AddMehndi2", upload)));
+        return (picture, Text(admin.Post("Admin/AddMehndi1", Form("Detail", detail, "Price", price.ToString(), "Images", picture))));
+    }
+
+    [Fact]
+    public void AdminPagesNeedAnAdminSession()
+    {
+        foreach (string page in new[] { "Admin/Index", "Admin/Add" })
+            Assert.Equal("/Home/LogIn", new Browser().Get(page).Headers.Location.OriginalString);
+    }
+
+    [Fact]
+    public void AddDesignStoresItAndItsPicture()
+    {
+        string detail = "add " + Guid.NewGuid();
+        var (picture, show) = AddDesign(new Browser(), detail, 4321);
+        Assert.Contains("Detail: " + detail, show);
+        Assert.Contains("Price: 4321", show);
+        Assert.True(File.Exists(Path.Combine(AppContext.BaseDirectory, "../../../../src/Files", picture)));
+    }
+
+    [Fact]
+    public void PicShowAndSearchFindTheDesign()
+    {
+        var browser = new Browser();
+        string detail = "find " + Guid.NewGuid();
+        int price = new Random().Next(100000, int.MaxValue);
+        string picture = AddDesign(browser, detail, price).picture;
+        Assert.Matches("src=\"/Files/" + picture + "\"[^<]*<p>Detail: " + detail, Text(browser.Get("Home/PicShow")));
+        string found = Text(browser.Post("Home/Search1", Form("Price", price.ToString())));
+        Assert.Contains("Detail: " + detail, found);
+        Assert.Contains("/Files/" + picture, found);
+        Assert.Equal("/Home/Search", browser.Post("Home/Search1", Form("Price", "-1")).Headers.Location.OriginalString);
+    }
+
+    [Fact]
+    public void DeleteRemovesTheDesign()
+    {
+        var browser = new Browser();
+        string detail = "delete " + Guid.NewGuid();
+        AddDesign(browser, detail, 55);
+        string id = Regex.Match(Text(browser.Get("Home/PicShow")), detail + "[^?]*\\?MId=(\\d+)").Groups[1].Value;
+        Assert.Equal("/Admin", browser.Post("Admin/Delete1", Form("Id", id)).Headers.Location.OriginalString);
+        Assert.DoesNotContain(detail, Text(browser.Get("Home/PicShow")));
+        Assert.Contains("<h2>Delete</h2>", Text(browser.Post("Admin/Delete1", Form("Id", "0"))));
     }
 }

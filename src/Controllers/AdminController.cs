@@ -57,7 +57,7 @@ namespace final_project.Controllers
                 var file = Request.Files[i];
                 var fileName = Path.GetFileName(file.FileName);
 
-                file.SaveAs(Server.MapPath("~\\Files\\" + fileName));
+                file.SaveAs(Server.MapPath("~/Files/" + fileName));
                 m.Images = fileName;
             }
             Session["img"] = m.Images;
