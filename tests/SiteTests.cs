@@ -47,11 +47,14 @@ public class SiteTests : IClassFixture<Site>
     static string Text(HttpResponseMessage response) { return response.Content.ReadAsStringAsync().Result; }
 
     [Fact]
-    public void HomePageOpens()
+    public void InformationScreensOpen()
     {
-        var home = new Browser().Get("");
-        Assert.Equal(HttpStatusCode.OK, home.StatusCode);
-        Assert.Contains("Mehndi designs", Text(home));
+        var browser = new Browser();
+        Assert.Contains("Mehndi designs", Text(browser.Get("")));
+        foreach (string screen in new[] { "About", "Designs", "Contact", "Mehndi", "Barat", "Walima", "Detail1", "Detail2", "Detail3", "DelComment" })
+            Assert.Contains("<h2>" + screen + "</h2>", Text(browser.Get("Home/" + screen)));
+        Assert.Contains("<h2>User</h2>", Text(browser.Get("User/Index")));
+        Assert.Contains("<h2>Search</h2>", Text(browser.Get("User/Search")));
     }
 
     static Dictionary<string, string> Form(params string[] pairs)
@@ -98,6 +101,12 @@ public class SiteTests : IClassFixture<Site>
         return (picture, Text(admin.Post("Admin/AddMehndi1", Form("Detail", detail, "Price", price.ToString(), "Images", picture))));
     }
 
+    // The design's id, from its Comment link on PicShow.
+    static string DesignId(Browser browser, string detail)
+    {
+        return Regex.Match(Text(browser.Get("Home/PicShow")), detail + "[^?]*\\?MId=(\\d+)").Groups[1].Value;
+    }
+
     [Fact]
     public void AdminPagesNeedAnAdminSession()
     {
@@ -135,9 +144,24 @@ public class SiteTests : IClassFixture<Site>
         var browser = new Browser();
         string detail = "delete " + Guid.NewGuid();
         AddDesign(browser, detail, 55);
-        string id = Regex.Match(Text(browser.Get("Home/PicShow")), detail + "[^?]*\\?MId=(\\d+)").Groups[1].Value;
+        string id = DesignId(browser, detail);
         Assert.Equal("/Admin", browser.Post("Admin/Delete1", Form("Id", id)).Headers.Location.OriginalString);
         Assert.DoesNotContain(detail, Text(browser.Get("Home/PicShow")));
         Assert.Contains("<h2>Delete</h2>", Text(browser.Post("Admin/Delete1", Form("Id", "0"))));
+    }
+
+    [Fact]
+    public void LoggedInUserCommentsOnADesign()
+    {
+        string detail = "comment " + Guid.NewGuid();
+        var browser = new Browser();
+        AddDesign(browser, detail, 77);
+        string id = DesignId(browser, detail);
+        string name = "user" + Guid.NewGuid().ToString("N");
+        var user = new Browser();
+        user.Post("Home/SignUp1", Form("Name", name, "Password", "pw"));
+        user.Post("Home/LogIn1", Form("Name", name, "Password", "pw"));
+        Assert.Contains("value=\"" + id + "\"", Text(user.Get("Home/Comment?MId=" + id)));
+        Assert.Equal("/Home/About", user.Post("Home/AddComment", Form("MId", id, "Comment1", "lovely")).Headers.Location.OriginalString);
     }
 }
