@@ -32,6 +32,7 @@ public class AgendaTests
     public void ShowListsEveryLineOrError()
     {
         Assert.Contains("Error", Run("1\n2\n\n").screen);
+        Assert.DoesNotContain("Exception", Run("x\n").screen);
         var (screen, _) = Run("1\n2\n\n", "Ana Lopez 555", "Luis Perez 777");
         Assert.Contains("Nombre:   Apellido:", screen);
         Assert.Contains("Ana Lopez 555", screen);
@@ -52,13 +53,14 @@ public class AgendaTests
     {
         var (screen, file) = Run("1\n4\nAna\n\n\n", "Ana Lopez 555", "Luis Perez 777", "Ana Ruiz 999");
         Assert.Contains("Contacto eliminado correctamente", screen);
-        Assert.Equal(new[] { "Luis Perez 777 " }, file);
+        Assert.Equal(new[] { "Luis Perez 777" }, file);
     }
 
     [Fact]
     public void EditReplacesTheLinesHoldingTheText()
     {
-        var (_, file) = Run("1\n5\nAna\nMaria\n123\n\n", "Ana Lopez 555", "Luis Perez 777", "Ana Ruiz 999");
-        Assert.Equal(new[] { "Luis Perez 777 ", "Maria 123 " }, file);
+        var (_, file) = Run("1\n5\nAna\nMaria\nSoto\n123\nCalle 9\nm@x.com\n\n", "Ana Lopez 555", "Luis Perez 777", "Ana Ruiz 999");
+        Assert.Equal(new[] { "Luis Perez 777", "Maria Soto    123   Calle 9   m@x.com " }, file);
+        Assert.Equal(new[] { "Luis Perez 777" }, Run("1\n5\nZoe\n\n", "Luis Perez 777").file);
     }
 }

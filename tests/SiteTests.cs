@@ -86,9 +86,12 @@ public class SiteTests : IClassFixture<Site>
     [Fact]
     public void AdminLogInGoesToTheAdminSide()
     {
-        var response = new Browser().Post("Home/LogIn1", Form("Name", "admin", "Password", "admin"));
+        var admin = new Browser();
+        var response = admin.Post("Home/LogIn1", Form("Name", "admin", "Password", "admin"));
         Assert.Equal(HttpStatusCode.Redirect, response.StatusCode);
         Assert.Equal("/Admin/Index", response.Headers.Location.OriginalString);
+        admin.Get("Home/Logout");
+        Assert.Equal("/Home/LogIn", admin.Get("Admin/Index").Headers.Location.OriginalString);
     }
 
     // As the admin: uploads a picture, then stores a design with it; returns the picture's name and the Show screen.
@@ -112,16 +115,22 @@ public class SiteTests : IClassFixture<Site>
     {
         foreach (string page in new[] { "Admin/Index", "Admin/Add" })
             Assert.Equal("/Home/LogIn", new Browser().Get(page).Headers.Location.OriginalString);
+        foreach (string action in new[] { "Admin/AddMehndi1", "Admin/AddMehndi2", "Admin/Delete1" })
+            Assert.Equal("/Home/LogIn", new Browser().Post(action, Form("Id", "1", "Detail", "d", "Price", "1")).Headers.Location.OriginalString);
     }
 
     [Fact]
     public void AddDesignStoresItAndItsPicture()
     {
         string detail = "add " + Guid.NewGuid();
-        var (picture, show) = AddDesign(new Browser(), detail, 4321);
+        var admin = new Browser();
+        var (picture, show) = AddDesign(admin, detail, 4321);
         Assert.Contains("Detail: " + detail, show);
         Assert.Contains("Price: 4321", show);
         Assert.True(File.Exists(Path.Combine(AppContext.BaseDirectory, "../../../../src/Files", picture)));
+        var page = new MultipartFormDataContent { { new ByteArrayContent(new byte[] { 60 }), "file", picture + ".aspx" } };
+        admin.Post("Admin/AddMehndi2", page);
+        Assert.False(File.Exists(Path.Combine(AppContext.BaseDirectory, "../../../../src/Files", picture + ".aspx")));
     }
 
     [Fact]

@@ -36,6 +36,8 @@ namespace final_project.Controllers
         [HttpPost]
         public ActionResult AddMehndi1(Mehndi m)
         {
+            if (Session["admin"] == null)
+                return Redirect("~/Home/LogIn");
             try
             {
                 Session["Detail"] = m.Detail;
@@ -46,16 +48,21 @@ namespace final_project.Controllers
             }
             catch (Exception ex)
             {
+                ModelState.AddModelError("", ex.Message);
                 return View("Add");
             }
         }
 
         public ActionResult AddMehndi2(Mehndi m)
         {
+            if (Session["admin"] == null)
+                return Redirect("~/Home/LogIn");
             for (int i = 0; i < Request.Files.Count; i++)
             {
                 var file = Request.Files[i];
                 var fileName = Path.GetFileName(file.FileName);
+                if (!new[] { ".jpg", ".jpeg", ".png", ".gif", ".bmp" }.Contains(Path.GetExtension(fileName).ToLower()))
+                    continue;
 
                 file.SaveAs(Server.MapPath("~/Files/" + fileName));
                 m.Images = fileName;
@@ -77,6 +84,8 @@ namespace final_project.Controllers
         }
         public ActionResult Delete1(Mehndi m)
         {
+            if (Session["admin"] == null)
+                return Redirect("~/Home/LogIn");
             try
             {
                 DataEntities3 de = new DataEntities3();
@@ -90,6 +99,7 @@ namespace final_project.Controllers
             }
             catch (Exception ex)
             {
+                ModelState.AddModelError("", ex.Message);
                 return View("Delete");
             }
         }

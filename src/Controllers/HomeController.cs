@@ -59,6 +59,8 @@ namespace final_project.Controllers
         public ActionResult AddComment(Comment c)
         {
             DataEntities3 de = new DataEntities3();
+            if (Session["UID"] == null)
+                return Redirect("~/Home/LogIn");
             int id = (int)Session["UID"];
             c.UserId = id;
             string cid = (Request["MId"]);
@@ -114,6 +116,8 @@ namespace final_project.Controllers
         public ActionResult Logout()
         {
             Session["Name"] = null;
+            Session["UID"] = null;
+            Session["admin"] = null;
             return View("SignUp");
         }
         public ActionResult SignUp1(Login l)

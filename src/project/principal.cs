@@ -23,9 +23,9 @@ namespace project
             Console.WriteLine("1. Contactos");
             Console.WriteLine("2. Eventos");
             Console.WriteLine("3. Utilidades");
-            // int.Parse throws on empty or non-numeric input; any number other than 1 falls
-            // through the switch and ends the menu, and Main then waits for a key before exiting.
-            int Num = int.Parse(Console.ReadLine());
+            // Empty or non-numeric input counts as 0; any number other than 1 falls through the
+            // switch and ends the menu, and Main then waits for a key before exiting.
+            int.TryParse(Console.ReadLine(), out int Num);
             switch (Num)
             {
                 case 1:
@@ -36,7 +36,7 @@ namespace project
                     Console.WriteLine("3. Buscar contactos");
                     Console.WriteLine("4. Eliminar contactos");
                     Console.WriteLine("5. Editar contactos");
-                    Num = int.Parse(Console.ReadLine());
+                    int.TryParse(Console.ReadLine(), out Num);
                     switch (Num)
                     {
                         case 1:
@@ -124,8 +124,8 @@ namespace project
             // Guardar informacion
             informacion[i] = nombre + " " + apellido + "    " + telefono + "   " + direccion + "   " + email;
             System.IO.StreamWriter fileinfoout = System.IO.File.AppendText("Info.dat");
-            // The "{0} " format adds a trailing space after every saved line, and each rewrite in
-            // eliminar and editar adds another to the lines it keeps.
+            // The "{0} " format adds a trailing space after every saved line; the rewrites in
+            // eliminar and editar keep the lines as they are.
             fileinfoout.WriteLine("{0} ", informacion[i]);
             fileinfoout.Close();
 
@@ -254,6 +254,7 @@ namespace project
             Console.Clear();
             Console.WriteLine("Introduce un nombre o número de telefono para eliminar");
             string varborrar = Convert.ToString(Console.ReadLine());
+            long total = i;
 
             for (k = 0; k < i; k++)
             {
@@ -281,10 +282,10 @@ namespace project
             for (k = 0; k < i; k++)
             {
                 System.IO.StreamWriter fileinfoout = System.IO.File.AppendText("Info.dat");
-                fileinfoout.WriteLine("{0} ", informacion[k]);
+                fileinfoout.WriteLine(informacion[k]);
                 fileinfoout.Close();
             }
-            Console.WriteLine("Contacto eliminado correctamente");
+            Console.WriteLine(i < total ? "Contacto eliminado correctamente" : "Contacto no encontrado");
             Console.WriteLine();
             Console.WriteLine("Presione Enter para volver al menu principal");
             Console.ReadLine();
@@ -324,6 +325,7 @@ namespace project
             Console.Clear();
             Console.WriteLine("Introduce un nombre o número de telefono para editar");
             string varborrar = Convert.ToString(Console.ReadLine());
+            long total = i;
 
             for (k = 0; k < i; k++)
             {
@@ -339,8 +341,17 @@ namespace project
                 }
             }
 
+            if (i == total)
+            {
+                Console.WriteLine("Contacto no encontrado");
+                Console.WriteLine("Presione Enter para volver al menu principal");
+                Console.ReadLine();
+                MenuPrincipal();
+                return;
+            }
+
             // The file is truncated and rewritten without the matched lines before the new name
-            // and phone are asked for, so the old entry is already gone from disk while the user
+            // and details are asked for, so the old entry is already gone from disk while the user
             // types.
             System.IO.StreamWriter writerinfo1 = System.IO.File.CreateText("Info.dat");
             writerinfo1.Close();
@@ -348,7 +359,7 @@ namespace project
             for (k = 0; k < i; k++)
             {
                 System.IO.StreamWriter fileinfoout = System.IO.File.AppendText("Info.dat");
-                fileinfoout.WriteLine("{0} ", informacion[k]);
+                fileinfoout.WriteLine(informacion[k]);
                 fileinfoout.Close();
             }
 
@@ -356,11 +367,20 @@ namespace project
             Console.WriteLine("Introduce el nuevo nombre del contacto");
             string nombre = Console.ReadLine();
 
+            Console.WriteLine("Introduce el nuevo apellido de {0}", nombre);
+            string apellido = Console.ReadLine();
+
             Console.WriteLine("Introduce el nuevo telefono de {0}", nombre);
             string telefono = Console.ReadLine();
 
+            Console.WriteLine("Introduce la nueva direccion de {0}", nombre);
+            string direccion = Console.ReadLine();
+
+            Console.WriteLine("Introduce el nuevo email de {0}", nombre);
+            string email = Console.ReadLine();
+
             // Guardar informacion
-            informacion[i] = nombre + " " + telefono;
+            informacion[i] = nombre + " " + apellido + "    " + telefono + "   " + direccion + "   " + email;
             System.IO.StreamWriter fileinfoout1 = System.IO.File.AppendText("Info.dat");
             fileinfoout1.WriteLine("{0} ", informacion[i]);
             fileinfoout1.Close();
