@@ -10,11 +10,11 @@ namespace final_project.Controllers
 {
     public class AdminController : Controller
     {
-        ILogInRepoditory i;
+        ILogInRepoditory repository;
         DataEntities3 de = new DataEntities3();
-        public AdminController(ILogInRepoditory obj)
+        public AdminController(ILogInRepoditory repository)
         {
-            i = obj;
+            this.repository = repository;
         }
         public ActionResult Index()
         {

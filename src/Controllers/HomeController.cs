@@ -9,11 +9,11 @@ namespace final_project.Controllers
     public class HomeController : Controller
     {
 
-        ILogInRepoditory i;
+        ILogInRepoditory repository;
         DataEntities3 de = new DataEntities3();
-        public HomeController(ILogInRepoditory obj)
+        public HomeController(ILogInRepoditory repository)
         {
-            i = obj;
+            this.repository = repository;
         }
         public ActionResult Index()
         {
@@ -89,7 +89,7 @@ namespace final_project.Controllers
         public ActionResult LogIn1(Login l)
         {
 
-            Login l1 = i.LogIn(l);
+            Login l1 = repository.LogIn(l);
 
             if (l1 == null)
             {
@@ -123,7 +123,7 @@ namespace final_project.Controllers
         public ActionResult SignUp1(Login l)
         {
             l.Type = "User";
-            i.SignUp(l);
+            repository.SignUp(l);
             return View("LogIn");
         }
         public ActionResult SignUp()
