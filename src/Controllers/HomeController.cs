@@ -38,12 +38,10 @@ namespace final_project.Controllers
         {
             try
             {
-                Mehndi m1 = new Mehndi();
-
-                m1 = de.Mehndis.First(x => x.Price == m.Price);
+                Mehndi m1 = de.Mehndis.First(x => x.Price == m.Price);
                 return View(m1);
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 return RedirectToAction("Search");
             }
@@ -61,10 +59,8 @@ namespace final_project.Controllers
             DataEntities3 de = new DataEntities3();
             if (Session["UID"] == null)
                 return Redirect("~/Home/LogIn");
-            int id = (int)Session["UID"];
-            c.UserId = id;
-            string cid = (Request["MId"]);
-            c.MId = Int32.Parse(cid);
+            c.UserId = (int)Session["UID"];
+            c.MId = Int32.Parse(Request["MId"]);
             c.DateTime = DateTime.Now;
             de.Comments.Add(c);
             de.SaveChanges();
@@ -139,10 +135,10 @@ namespace final_project.Controllers
 
             try
             {
-                Login l = de.Logins.First(x => x.Name == name);
+                de.Logins.First(x => x.Name == name);
                 return Json(true, JsonRequestBehavior.AllowGet);
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 return Json(false, JsonRequestBehavior.AllowGet);
             }

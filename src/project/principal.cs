@@ -253,7 +253,7 @@ namespace project
             }
             Console.Clear();
             Console.WriteLine("Introduce un nombre o número de telefono para eliminar");
-            string varborrar = Convert.ToString(Console.ReadLine());
+            string varborrar = Console.ReadLine();
             long total = i;
 
             for (k = 0; k < i; k++)
@@ -272,7 +272,7 @@ namespace project
             }
             // This extra ReadLine waits for one more Enter before the file is rewritten; its value
             // is not used.
-            string respuesta = Convert.ToString(Console.ReadLine());
+            Console.ReadLine();
             // CreateText truncates the file to empty before the surviving lines are appended back
             // one by one; if the program stops between these steps the removed lines and any not
             // yet rewritten are lost.
@@ -324,7 +324,7 @@ namespace project
             }
             Console.Clear();
             Console.WriteLine("Introduce un nombre o número de telefono para editar");
-            string varborrar = Convert.ToString(Console.ReadLine());
+            string varborrar = Console.ReadLine();
             long total = i;
 
             for (k = 0; k < i; k++)
